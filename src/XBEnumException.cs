@@ -1,0 +1,16 @@
+namespace com.garlabex.xbinder.runtime
+{
+	using System;
+	
+	/// <summary>
+	/// A constraint violation raised when a value is not among the allowed enumeration values; the
+	/// text passed in becomes the message.
+	/// </summary>
+	[Serializable]
+	public class XBEnumException : XBConsVioException
+	{
+	  public XBEnumException(string value_Renamed) : base(value_Renamed)
+	  {
+	  }
+	}
+}

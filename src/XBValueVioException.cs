@@ -1,0 +1,34 @@
+using System;
+
+namespace com.garlabex.xbinder.runtime
+{
+	/// <summary>
+	/// Raised when a value falls outside a min or max facet.
+	/// </summary>
+	[Serializable]
+	public class XBValueVioException : XBConsVioException
+	{
+		public XBValueVioException(int value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		{
+		}
+		
+		public XBValueVioException(long value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		{
+		}
+		
+		public XBValueVioException(float value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		{
+		}
+		
+		public XBValueVioException(double value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		{
+		}
+		
+		/// <summary>
+		/// A null value throws a NullReferenceException while the message is being built.
+		/// </summary>
+		public XBValueVioException(System.Object value_Renamed):base("Value " + value_Renamed.ToString() + " does not meet the range constraint")
+		{
+		}
+	}
+}
