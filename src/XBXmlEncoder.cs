@@ -76,7 +76,7 @@ namespace com.garlabex.xbinder.runtime
 			/// Forwards to the encoder so that attribute prefixes land in the current element's
 			/// prefix list and its pending xmlns declarations.
 			/// </summary>
-			public string GetPrefix(string namespaceURI, string prefix, bool makeUnique)
+			public string getPrefix(string namespaceURI, string prefix, bool makeUnique)
 			{
 				return Serializer.AssignNamespacePrefix(namespaceURI,
 					prefix, makeUnique);
