@@ -15,9 +15,9 @@ namespace com.garlabex.xbinder.runtime
         }
 
         /// <summary>
-        /// The cause is not passed to the base, so it is lost and the message is the default one.
+        /// Takes the cause's message, and keeps the cause as the inner exception.
         /// </summary>
-        public XBException(Exception cause)
+        public XBException(Exception cause) : base(cause.Message, cause)
         {
         }
 

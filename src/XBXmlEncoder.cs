@@ -299,9 +299,13 @@ namespace com.garlabex.xbinder.runtime
 					}
 				}
 
-				// Consume root element and content, no matter how it looks
-				reader.Read();
-				XMLStreamHelper.skipToEndElement(reader);
+				// Consume root element and content, no matter how it looks. An empty root has no
+				// content and no end tag.
+				if (!reader.IsEmptyElement)
+				{
+					reader.Read();
+					XMLStreamHelper.skipToEndElement(reader);
+				}
 				reader.Read();
 
 				// There should be no other content
@@ -746,13 +750,13 @@ namespace com.garlabex.xbinder.runtime
 					else
 					{
 						// A global prefix is declared only if its URI has no prefix yet, and it
-						// may be renamed if taken. The declaration still carries nsObj's original
-						// prefix, not the renamed one.
+						// may be renamed if taken. The declaration carries the prefix that was
+						// bound.
 						if (_XmlNamespaceContext.getExistingPrefix(newNsUri) == null)
 						{
 							newPrefix = _XmlNamespaceContext.pushUniquePrefix(newNsUri, newPrefix);
 							ElementState.prefixList.Add(newPrefix);
-							NamespaceList.Add(nsObj);
+							NamespaceList.Add(new XBXmlNamespace(newPrefix, newNsUri));
 						}
 					}
 				}

@@ -27,9 +27,8 @@ namespace com.garlabex.xbinder.runtime
 
         public virtual void popPrefix(String prefix)
         {
-            // The indexer throws for a prefix that was never pushed, before the null check can
-            // run.
-            XBStack<String> stack = prefixToUri[prefix];
+            XBStack<String> stack;
+            prefixToUri.TryGetValue(prefix, out stack);
             if (stack == null || (prefix.Length == 0 && stack.size() == 1) || stack.Empty)
             {
                 throw new XBException("Unbalanced pop of namespace context.");

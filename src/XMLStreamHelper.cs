@@ -182,7 +182,7 @@ namespace com.garlabex.xbinder.runtime
                 throw new XBException("Element named '" + localName
                      + "' must be of type xsd:long, but found value '" + actualValue + "'");
             }
-            catch (System.FormatException)
+            catch (XmlException)
             {
                 string localName = reader.LocalName;
                 string actualValue = reader.ReadContentAsString();
@@ -202,7 +202,7 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         static public bool isElementNilled(XmlTextReader reader)
         {
-            string value_Renamed = reader.GetAttribute("xsi:nil",
+            string value_Renamed = reader.GetAttribute("nil",
                     "http://www.w3.org/2001/XMLSchema-instance");
             if (value_Renamed == null)
             {
@@ -514,7 +514,7 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         public static XBQualifiedName readXsiType(XmlTextReader reader)
         {
-            String value_Renamed = reader.GetAttribute("xsi:type",
+            String value_Renamed = reader.GetAttribute("type",
                 "http://www.w3.org/2001/XMLSchema-instance");
             if (value_Renamed == null)
             {

@@ -23,5 +23,36 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.Contains("xsi:type=\"po:ItemType\"", xml);
 			Assert.Contains("a:code=\"7\"", xml);
 		}
+
+		[Fact]
+		public void emptyFragmentRootIsAccepted()
+		{
+			Helpers.encode(e =>
+			{
+				e.encodeStartDocument();
+				e.encodeStartElement("r", "urn:r", "");
+				Assert.Equal("urn:f", e.checkWellFormedElementAndContent("<f:a xmlns:f=\"urn:f\"/>"));
+				e.encodeEndElement();
+			});
+		}
+
+		[Fact]
+		public void globalPrefixRenamedOnTheRootIsDeclaredAsBound()
+		{
+			String xml = Helpers.encode(e =>
+			{
+				e.Namespaces = new[] { new XBXmlNamespace("x", "urn:b") };
+				e.encodeStartDocument();
+				e.encodeStartElement("r", "urn:a", "");
+				e.encodeNamespace(new XBXmlNamespace("x", "urn:a"));
+				e.encodeStartElement("c", "urn:b", "");
+				e.encodeEndElement();
+				e.encodeEndElement();
+			});
+			Assert.Contains("<x:r xmlns:x=\"urn:a\"", xml);
+			Assert.Contains("xmlns:ns=\"urn:b\">", xml);
+			Assert.DoesNotContain("xmlns:x=\"urn:b\"", xml);
+			Assert.Contains("<ns:c/>", xml);
+		}
 	}
 }

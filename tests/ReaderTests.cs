@@ -1,0 +1,45 @@
+using System;
+using System.Xml;
+using Xunit;
+
+namespace com.garlabex.xbinder.runtime.tests
+{
+	public class ReaderTests
+	{
+		private const String XSI = "xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"";
+
+		private static XmlTextReader onRoot(String xml)
+		{
+			XmlTextReader reader = Helpers.reader(xml);
+			XMLStreamHelper.beginDocumentDecode(reader);
+			return reader;
+		}
+
+		[Fact]
+		public void xsiNilAndXsiTypeAreReadFromTheSchemaInstanceNamespace()
+		{
+			Assert.True(XMLStreamHelper.isElementNilled(onRoot("<a " + XSI + " xsi:nil=\"true\"/>")));
+			Assert.False(XMLStreamHelper.isElementNilled(onRoot("<a/>")));
+
+			XBQualifiedName type = XMLStreamHelper.readXsiType(onRoot("<a " + XSI + " xmlns:po=\"urn:po\" xsi:type=\"po:ItemType\"/>"));
+			Assert.Equal("urn:po", type.NamespaceURI);
+			Assert.Equal("ItemType", type.LocalName);
+			Assert.Equal("po", type.Prefix);
+			Assert.Null(XMLStreamHelper.readXsiType(onRoot("<a/>")));
+			Assert.Throws<XBValidationException>(() => XMLStreamHelper.readXsiType(onRoot("<a " + XSI + " xsi:type=\"q:T\"/>")));
+		}
+
+		[Fact]
+		public void elementLongReadsDigitsAndRefusesOtherText()
+		{
+			XmlTextReader reader = onRoot("<a>12</a>");
+			reader.Read();
+			Assert.Equal(12L, XMLStreamHelper.getElementLong(reader));
+
+			reader = onRoot("<a>x1</a>");
+			reader.Read();
+			XBException e = Assert.Throws<XBException>(() => XMLStreamHelper.getElementLong(reader));
+			Assert.StartsWith("Element named 'a' must be of type xsd:long", e.Message);
+		}
+	}
+}
