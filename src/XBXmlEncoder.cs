@@ -948,8 +948,9 @@ namespace com.garlabex.xbinder.runtime
 					}
 
 					// Only the first declaration follows the name on the same line. Later ones are
-					// written on indented lines unless output is canonical.
-					if (option || CanonicalXML)
+					// written on indented lines unless output is canonical or not indented, where
+					// one space separates them.
+					if (option || CanonicalXML || Indent_Renamed <= 0)
 					{
 						Write(' ');
 						option = false;

@@ -462,19 +462,12 @@ namespace com.garlabex.xbinder.runtime
 
             // Write out attributes
 
-            String prefix;
             String namespaceURI;
             for (int i = 0, n = reader.AttributeCount; i < n; ++i)
             {
                 // This moves the reader onto an attribute. Callers use IsEmptyElement before this
                 // call, because on an attribute node it no longer describes the element.
                 reader.MoveToAttribute(i);
-                prefix = reader.Prefix;
-                if (prefix == null)
-                {
-                    prefix = "";
-                }
-
                 namespaceURI = reader.NamespaceURI;
                 if (namespaceURI == null)
                 {
@@ -483,8 +476,8 @@ namespace com.garlabex.xbinder.runtime
 
                 if (namespaceURI != "http://www.w3.org/2000/xmlns/")
                 {
-                    writer.WriteAttributeString(prefix, reader.LocalName,
-                        namespaceURI, reader.Value);
+                    // The writer's namespace support is off, so the name is written as read.
+                    writer.WriteAttributeString(reader.Name, reader.Value);
                 }
             }
 

@@ -54,5 +54,19 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.DoesNotContain("xmlns:x=\"urn:b\"", xml);
 			Assert.Contains("<ns:c/>", xml);
 		}
+
+		[Fact]
+		public void declarationsWithoutIndentAreSeparatedBySpaces()
+		{
+			String xml = Helpers.encode(e =>
+			{
+				e.Indent = 0;
+				e.encodeStartDocument();
+				e.encodeStartElement("g", "urn:gen", "");
+				e.encodeXsiType(new XBQualifiedName("urn:gen", "T"));
+				e.encodeEndElement();
+			});
+			Assert.EndsWith("?><ns:g xmlns:ns=\"urn:gen\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:type=\"ns:T\"/>", xml);
+		}
 	}
 }

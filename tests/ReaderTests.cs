@@ -41,5 +41,15 @@ namespace com.garlabex.xbinder.runtime.tests
 			XBException e = Assert.Throws<XBException>(() => XMLStreamHelper.getElementLong(reader));
 			Assert.StartsWith("Element named 'a' must be of type xsd:long", e.Message);
 		}
+
+		[Fact]
+		public void prefixedAttributesAreCopiedAsRead()
+		{
+			const String xml = "<p:a xmlns:p=\"urn:p\" p:x=\"1\"><p:b p:y=\"2\"/>t</p:a>";
+			String element = XMLStreamHelper.readElementAndContent(onRoot(xml));
+			Assert.StartsWith("<p:a p:x=\"1\" xmlns:p=\"urn:p\">", element);
+			Assert.EndsWith("<p:b p:y=\"2\" />t</p:a>", element);
+			Assert.Equal("<p:b p:y=\"2\" />t", XMLStreamHelper.readContent(onRoot(xml)));
+		}
 	}
 }
