@@ -407,13 +407,24 @@ namespace com.garlabex.xbinder.runtime
 	  }
 	  
 	  /// <summary>
-	  /// Compares normalized fields from most significant down, ignoring sign; days are never
-	  /// carried into months, so P30D and P1M are ordered by months alone.
+	  /// Compares normalized fields from most significant down; days are never carried into
+	  /// months, so P30D and P1M are ordered by months alone. A negative duration is less than a
+	  /// positive one, and of two negative ones the larger magnitude is the smaller.
 	  /// </summary>
 	  public static bool operator >(XBDuration duration1, XBDuration duration2)
 	  {
 		
 		bool rslt = false;
+		
+		if (duration1.sign != duration2.sign)
+		  return duration1.sign > duration2.sign;
+		// Both negative: the fields below compare magnitudes, so the operands swap.
+		if (duration1.sign < 0)
+		{
+		  XBDuration swap = duration1;
+		  duration1 = duration2;
+		  duration2 = swap;
+		}
 		
 		// normalize both Durations
 		duration1.normalize();
@@ -468,6 +479,16 @@ namespace com.garlabex.xbinder.runtime
 	  {
 		bool rslt = false;
 		
+		if (duration1.sign != duration2.sign)
+		  return duration1.sign < duration2.sign;
+		// Both negative: the fields below compare magnitudes, so the operands swap.
+		if (duration1.sign < 0)
+		{
+		  XBDuration swap = duration1;
+		  duration1 = duration2;
+		  duration2 = swap;
+		}
+		
 		// normalize both Durations
 		duration1.normalize();
 		duration2.normalize();
@@ -519,8 +540,7 @@ namespace com.garlabex.xbinder.runtime
 	  
 	  public static bool operator >=(XBDuration duration1, XBDuration duration2)
 	  {
-		// Derived from < and >, so with differently signed operands >= and <= may disagree with
-		// ==.
+		// Derived from < and >.
 		return !(duration1 < duration2);
 	  }
 
@@ -535,14 +555,13 @@ namespace com.garlabex.xbinder.runtime
 	  }
 	  
 	  /// <summary>
-	  /// A null argument throws instead of returning false, and an argument of another type fails
-	  /// the cast.
+	  /// A null argument, or one of another type, is not equal.
 	  /// </summary>
 	  public override bool Equals(object obj)
 	  {
-		if (obj == null)
+		if (!(obj is XBDuration))
 		{
-		  throw new System.NullReferenceException();
+		  return false;
 		}
 		else
 		  return (this == (XBDuration) obj);
@@ -550,9 +569,9 @@ namespace com.garlabex.xbinder.runtime
 	  
 	  public override int GetHashCode()
 	  {		
-		// Sums the raw fields without normalizing or seconds, so equal durations like PT60M and
-		// PT1H can hash differently.
-		return (int) (_years + _months + _days + _hours + _minutes);
+		// Hashes the normalized fields, so equal durations like PT60M and PT1H hash alike.
+		normalize();
+		return HashCode.Combine(sign, ourYears, ourMonths, ourDays, ourHours, ourMinutes, ourSeconds);
 	  }
 	  
 	  /// <summary>  Computes the normalized fields of this Duration.  All values greater

@@ -62,10 +62,8 @@ namespace com.garlabex.xbinder.runtime
 		{
             // Invariant culture keeps '.' as the separator, and 27 optional places cover decimal's
             // full scale.
-            System.String formattedDecimal = value_Renamed.ToString("0.###########################", CultureInfo.InvariantCulture);
-            // TrimEnd('0') on a value with no point would also strip integer zeros, so "100"
-            // becomes "1".
-            return formattedDecimal.TrimEnd('0').TrimEnd('.');
+            // The optional places leave no trailing fraction zeros and no dangling point.
+            return value_Renamed.ToString("0.###########################", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -136,8 +134,8 @@ namespace com.garlabex.xbinder.runtime
 				}	
 			}
 
-			// Builds a format such as "0.3" from fractionDigits.
-			System.String formatStr = "0." + fractionDigits.ToString();
+			// Fixed-point format with fractionDigits places, such as "F3".
+			System.String formatStr = "F" + fractionDigits.ToString();
             StringBuilder sb = new StringBuilder(decValue.ToString(formatStr, CultureInfo.InvariantCulture));
 
 			// Handle trailing zeroes.
@@ -379,9 +377,18 @@ namespace com.garlabex.xbinder.runtime
             {
                 throw new XBFractionDigitsVioException(decValue);
             }
-            String intValText = decValue.ToString("0.###########################", CultureInfo.InvariantCulture).TrimEnd('0');
-            // Length minus one assumes one character is the point, e.g. "123.45" gives 5 digits.
-            if (totalDigits >= 1 && (intValText.Length - 1) > totalDigits)
+            // Every digit of the value's text counts, integer zeros included; the text has no
+            // trailing fraction zeros, and the sign and the point are not digits.
+            String valText = decValue.ToString("0.###########################", CultureInfo.InvariantCulture);
+            int digitCount = 0;
+            foreach (char c in valText)
+            {
+                if (Char.IsDigit(c))
+                {
+                    digitCount++;
+                }
+            }
+            if (totalDigits >= 1 && digitCount > totalDigits)
             {
                 throw new XBTotalDigitsVioException(decValue);
             }

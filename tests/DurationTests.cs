@@ -12,5 +12,35 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.NotNull(e.InnerException);
 			Assert.Equal(e.InnerException.Message, e.Message);
 		}
+
+		private static XBDuration d(String text)
+		{
+			return XBDurationHelper.parseXML(text);
+		}
+
+		[Fact]
+		public void orderingTakesTheSignIntoAccount()
+		{
+			Assert.False(d("-P2Y") > d("P1Y"));
+			Assert.True(d("-P2Y") < d("P1Y"));
+			Assert.True(d("-P2Y") < d("-P1Y"));
+			Assert.True(d("-P1Y") > d("-P2Y"));
+			Assert.True(d("PT2H") > d("PT90M"));
+			Assert.True(d("P30D") < d("P1M"));
+		}
+
+		[Fact]
+		public void equalDurationsHashAlike()
+		{
+			Assert.True(d("PT60M") == d("PT1H"));
+			Assert.Equal(d("PT60M").GetHashCode(), d("PT1H").GetHashCode());
+		}
+
+		[Fact]
+		public void nullAndOtherTypesAreNotEqual()
+		{
+			Assert.False(d("PT1H").Equals(null));
+			Assert.False(d("PT1H").Equals("PT1H"));
+		}
 	}
 }
