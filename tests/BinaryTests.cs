@@ -51,5 +51,20 @@ namespace com.garlabex.xbinder.runtime.tests
 		{
 			Assert.Equal("01FF4142", XBHexBinary.encodeXMLToString(bytes(0x01, 0xFF, 0x41, 0x42)));
 		}
+
+		[Fact]
+		public void hexBinaryDecodesIntoAResetArray()
+		{
+			XBByteArray reused = bytes(0x05, 0x06, 0x07);
+			Assert.Same(reused, XBHexBinary.decodeXML(" 0a Ff\n10 ", reused));
+			Assert.Equal(new[] { 0x0A, 0xFF, 0x10 }, values(reused));
+		}
+
+		[Fact]
+		public void hexBinaryRefusesBadDigitsAndHalfBytes()
+		{
+			Assert.Throws<XBValidationException>(() => XBHexBinary.decodeXML("0g"));
+			Assert.Throws<XBValidationException>(() => XBHexBinary.decodeXML("012"));
+		}
 	}
 }

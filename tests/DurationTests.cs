@@ -42,5 +42,15 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.False(d("PT1H").Equals(null));
 			Assert.False(d("PT1H").Equals("PT1H"));
 		}
+
+		[Fact]
+		public void durationsPrintBackAsWritten()
+		{
+			foreach (String text in new[] { "P1Y2M3DT4H5M6S", "-P2Y", "PT0S" })
+			{
+				Assert.Equal(text, d(text).ToString());
+			}
+			Assert.True(d("P2Y") == d("P24M"));
+		}
 	}
 }

@@ -51,5 +51,41 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.EndsWith("<p:b p:y=\"2\" />t</p:a>", element);
 			Assert.Equal("<p:b p:y=\"2\" />t", XMLStreamHelper.readContent(onRoot(xml)));
 		}
+
+		[Fact]
+		public void documentDecodeStartsOnTheRootAndChecksItsName()
+		{
+			XmlTextReader reader = onRoot("<?xml version=\"1.0\"?>\n<!-- c -->\n<p:a xmlns:p=\"urn:p\"/>");
+			XMLStreamHelper.assertStartElement(reader, "urn:p", "a");
+			Assert.Throws<XBException>(() => XMLStreamHelper.assertStartElement(reader, "urn:q", "a"));
+		}
+
+		[Fact]
+		public void contentElementsAreFoundUntilTheParentEnds()
+		{
+			XmlTextReader reader = onRoot("<a> <!-- c --> <b/> </a>");
+			Assert.True(XMLStreamHelper.moveToContentElement(reader));
+			Assert.Equal("b", reader.Name);
+			Assert.False(XMLStreamHelper.moveToContentElement(reader));
+			Assert.Equal(XmlNodeType.EndElement, reader.NodeType);
+			Assert.Throws<XmlException>(() => XMLStreamHelper.nextTagOrEndDocument(onRoot("<a>t</a>")));
+		}
+
+		[Fact]
+		public void emptyElementMayHoldWhitespaceOnly()
+		{
+			XMLStreamHelper.assertEmptyElement(onRoot("<a>  </a>"));
+			Assert.Throws<XBException>(() => XMLStreamHelper.assertEmptyElement(onRoot("<a>t</a>")));
+		}
+
+		[Fact]
+		public void skipToEndElementPassesNestedChildren()
+		{
+			XmlTextReader reader = onRoot("<a><b><c/>t</b><d/></a>");
+			reader.Read();
+			XMLStreamHelper.skipToEndElement(reader);
+			Assert.Equal(XmlNodeType.EndElement, reader.NodeType);
+			Assert.Equal("a", reader.Name);
+		}
 	}
 }

@@ -30,5 +30,49 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.Equal(123.45m, XBSimpleType.parseDecimalAndValidate("123.45", 5, -1));
 			Assert.Equal(1.5m, XBSimpleType.parseDecimalAndValidate("1.50", 2, -1));
 		}
+
+		[Fact]
+		public void booleanTakesTheFourSchemaLiterals()
+		{
+			Assert.True(XBSimpleType.parseBoolean("true"));
+			Assert.True(XBSimpleType.parseBoolean("1"));
+			Assert.False(XBSimpleType.parseBoolean("false"));
+			Assert.False(XBSimpleType.parseBoolean("0"));
+			Assert.Throws<XBValidationException>(() => XBSimpleType.parseBoolean("yes"));
+		}
+
+		[Fact]
+		public void doubleAndSingleTakeSchemaForms()
+		{
+			Assert.Equal(1.5, XBSimpleType.parseDouble("1.5"));
+			Assert.Equal(-2000.0, XBSimpleType.parseDouble("-2E3"));
+			Assert.Equal(Double.PositiveInfinity, XBSimpleType.parseDouble("INF"));
+			Assert.Equal(Double.NegativeInfinity, XBSimpleType.parseDouble("-INF"));
+			Assert.True(Double.IsNaN(XBSimpleType.parseDouble("NaN")));
+			Assert.False(Double.IsNegative(XBSimpleType.parseDouble("-0")));
+			Assert.Throws<XBNumberFormatException>(() => XBSimpleType.parseDouble("Infinity"));
+
+			Assert.Equal(0.25f, XBSimpleType.parseSingle(".25"));
+			Assert.Equal(1.0e3f, XBSimpleType.parseSingle("1e+3"));
+			Assert.Equal(Single.PositiveInfinity, XBSimpleType.parseSingle("INF"));
+			Assert.Equal(Single.NegativeInfinity, XBSimpleType.parseSingle("-INF"));
+			Assert.True(Single.IsNaN(XBSimpleType.parseSingle("NaN")));
+			Assert.False(Single.IsNegative(XBSimpleType.parseSingle("-0.0")));
+			Assert.Throws<XBNumberFormatException>(() => XBSimpleType.parseSingle("1,5"));
+		}
+
+		[Fact]
+		public void decimalRefusesExponentNotation()
+		{
+			Assert.Equal(-1.25m, XBSimpleType.parseDecimal("-1.25"));
+			Assert.Throws<XBValidationException>(() => XBSimpleType.parseDecimal("1E5"));
+		}
+
+		[Fact]
+		public void whitespaceIsReplacedOrCollapsed()
+		{
+			Assert.Equal(" a  b c ", XBSimpleType.whitespaceReplace("\ta \nb\rc "));
+			Assert.Equal("a b c", XBSimpleType.whitespaceCollapse(" \ta \n b\r\rc  "));
+		}
 	}
 }
