@@ -195,8 +195,7 @@ namespace com.garlabex.xbinder.runtime
 			  
 			case 'S': 
 			  {
-				// Seconds are parsed with the current culture's decimal separator.
-				_seconds = System.Convert.ToDouble(temp.ToString());
+				_seconds = System.Convert.ToDouble(temp.ToString(), System.Globalization.CultureInfo.InvariantCulture);
 				secondSet = true;
 				break;
 			  }
@@ -680,7 +679,7 @@ namespace com.garlabex.xbinder.runtime
 		// if second is not 0 add S
 		if ((_seconds > 0) || (secondSet))
 		{
-		  value.Append(_seconds);
+		  value.Append(_seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		  value.Append('S');
 		}
 		

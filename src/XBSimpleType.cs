@@ -75,7 +75,7 @@ namespace com.garlabex.xbinder.runtime
 			bool signAlwaysPresent, bool pointAlwaysPresent, bool validate)
 		{
 			int fractionDigits = 2;
-			String tmpString = decValue.ToString("0.###########################", CultureInfo.InvariantCulture);
+			String tmpString = decValue.ToString("F28", CultureInfo.InvariantCulture);
 
 			int lim = 0;
 			for (int j = tmpString.Length-1; j >= 0; j--) {
@@ -144,7 +144,6 @@ namespace com.garlabex.xbinder.runtime
 
 			System.String[] comps = decString.Split('.');
 			int l2;
-			int fractionCount;
 			if (comps.Length == 2)
 			{
 				lim = 0;   
@@ -159,7 +158,6 @@ namespace com.garlabex.xbinder.runtime
 				}
 			
 				nondec = l2 - lim;
-				fractionCount = nondec;
 				// An all-zero fraction is cut back to fractionMinDigits, e.g. "5.000" with a
 				// minimum of 1 becomes "5.0".
 				if (l2 > 0 && nondec == 0 && fractionMinDigits < l2)
@@ -168,21 +166,20 @@ namespace com.garlabex.xbinder.runtime
 					int sbStart = sb.Length-1;
 					int sbInsert = sbStart-removeLim+1;
 					sb.Remove(sbInsert, removeLim);
-					fractionCount = fractionMinDigits;
 				}
 			}		
 			// No decimal point
 			else
 			{
 				nondec = 0;
-				fractionCount = 0;
 				l2 = 0;
 			}
 
 			// Leaves out the leading minus sign when counting integer digits.
 			int digits = (decValue >= 0) ? comps[0].Length : comps[0].Length-1;
 
-			int totdigits = fractionCount + digits;
+			// The value as written, after rounding to fractionDigits.
+			int totdigits = countTotalDigits(Decimal.Parse(decString, CultureInfo.InvariantCulture));
 			bool tooManyDigits = false;
 
 			if (totalMaxDigits >= 1 && totdigits > totalMaxDigits)
@@ -377,18 +374,7 @@ namespace com.garlabex.xbinder.runtime
             {
                 throw new XBFractionDigitsVioException(decValue);
             }
-            // Every digit of the value's text counts, integer zeros included; the text has no
-            // trailing fraction zeros, and the sign and the point are not digits.
-            String valText = decValue.ToString("0.###########################", CultureInfo.InvariantCulture);
-            int digitCount = 0;
-            foreach (char c in valText)
-            {
-                if (Char.IsDigit(c))
-                {
-                    digitCount++;
-                }
-            }
-            if (totalDigits >= 1 && digitCount > totalDigits)
+            if (totalDigits >= 1 && countTotalDigits(decValue) > totalDigits)
             {
                 throw new XBTotalDigitsVioException(decValue);
             }
@@ -826,6 +812,16 @@ namespace com.garlabex.xbinder.runtime
             }
             ushort x = (ushort)(decimalComps[1].Length - ntail);
             return x;
+        }
+
+        /// <summary>
+        /// Counts the digits of the value, e.g. 0.050 gives 1 and 12300 gives 5: leading zeros,
+        /// trailing fraction zeros, the sign and the point are not digits.
+        /// </summary>
+        private static int countTotalDigits(decimal number)
+        {
+            String strVal = number.ToString("0.###########################", CultureInfo.InvariantCulture);
+            return strVal.Replace("-", "").Replace(".", "").TrimStart('0').Length;
         }
 	}
 }

@@ -166,11 +166,12 @@ namespace com.garlabex.xbinder.runtime
 
 
         /// <summary>
-        /// When the content does not parse as a long, the text is read again for the error message,
-        /// so the reader has moved past the content when the exception is thrown.
+        /// When the content does not parse as a long, the error message names the text that was
+        /// kept before reading it.
         /// </summary>
         public static long getElementLong(XmlTextReader reader)
         {
+            string actualValue = reader.Value;
             try
             {
                 return reader.ReadContentAsLong();
@@ -178,14 +179,12 @@ namespace com.garlabex.xbinder.runtime
             catch (System.InvalidCastException)
             {
                 string localName = reader.LocalName;
-                string actualValue = reader.ReadContentAsString();
                 throw new XBException("Element named '" + localName
                      + "' must be of type xsd:long, but found value '" + actualValue + "'");
             }
             catch (XmlException)
             {
                 string localName = reader.LocalName;
-                string actualValue = reader.ReadContentAsString();
                 throw new XBException("Element named '" + localName
                      + "' must be of type xsd:long, but found value '" + actualValue + "'");
             }

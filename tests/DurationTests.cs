@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Xunit;
 
 namespace com.garlabex.xbinder.runtime.tests
@@ -16,6 +17,21 @@ namespace com.garlabex.xbinder.runtime.tests
 		private static XBDuration d(String text)
 		{
 			return XBDurationHelper.parseXML(text);
+		}
+
+		[Fact]
+		public void secondsAreReadAndWrittenInAnyCulture()
+		{
+			CultureInfo before = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				Assert.Equal("PT1.5S", d("PT1.5S").ToString());
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = before;
+			}
 		}
 
 		[Fact]

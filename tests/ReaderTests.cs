@@ -39,7 +39,7 @@ namespace com.garlabex.xbinder.runtime.tests
 			reader = onRoot("<a>x1</a>");
 			reader.Read();
 			XBException e = Assert.Throws<XBException>(() => XMLStreamHelper.getElementLong(reader));
-			Assert.StartsWith("Element named 'a' must be of type xsd:long", e.Message);
+			Assert.Equal("Element named 'a' must be of type xsd:long, but found value 'x1'", e.Message);
 		}
 
 		[Fact]

@@ -19,11 +19,16 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.Equal("5.0", XBSimpleType.formatDecimal(5.000m, -1, 3, 1, 1, false, false, true));
 			Assert.Equal("-005", XBSimpleType.formatDecimal(-5m, -1, 0, 0, 3, false, false, true));
 			Assert.Equal("+3.14", XBSimpleType.formatDecimal(3.14159m, -1, 2, 0, 1, true, false, true));
+			Assert.Equal("1.5", XBSimpleType.formatDecimal(1.5m, -1, -1, -1, 1, false, false, true));
+			Assert.Equal("12.25", XBSimpleType.formatDecimal(12.25m, -1, 4, 1, 1, false, false, true));
 		}
 
 		[Fact]
-		public void totalDigitsCountsEveryDigitButNotSignOrPoint()
+		public void totalDigitsCountsTheValuesDigitsButNotLeadingOrTrailingZeros()
 		{
+			Assert.Equal(0.05m, XBSimpleType.parseDecimalAndValidate("0.05", 1, -1));
+			Assert.Equal("0.5", XBSimpleType.formatDecimal(0.5m, 1, -1, -1, 1, false, false, true));
+			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.formatDecimal(12300m, 4, 2, -1, 1, false, false, true));
 			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("12345", 4, -1));
 			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("12300", 4, -1));
 			Assert.Equal(-12.3m, XBSimpleType.parseDecimalAndValidate("-12.3", 3, -1));
