@@ -820,7 +820,7 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         private static int countTotalDigits(decimal number)
         {
-            String strVal = number.ToString("0.###########################", CultureInfo.InvariantCulture);
+            String strVal = number.ToString("0.############################", CultureInfo.InvariantCulture);
             return strVal.Replace("-", "").Replace(".", "").TrimStart('0').Length;
         }
 	}

@@ -31,6 +31,7 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.formatDecimal(12300m, 4, 2, -1, 1, false, false, true));
 			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("12345", 4, -1));
 			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("12300", 4, -1));
+			Assert.Throws<XBTotalDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("0.1234567890123456789012345678", 27, -1));
 			Assert.Equal(-12.3m, XBSimpleType.parseDecimalAndValidate("-12.3", 3, -1));
 			Assert.Equal(123.45m, XBSimpleType.parseDecimalAndValidate("123.45", 5, -1));
 			Assert.Equal(1.5m, XBSimpleType.parseDecimalAndValidate("1.50", 2, -1));
