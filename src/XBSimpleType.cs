@@ -60,10 +60,10 @@ namespace com.garlabex.xbinder.runtime
 		
 		public static System.String formatDecimal(decimal value_Renamed)
 		{
-            // Invariant culture keeps '.' as the separator, and 27 optional places cover decimal's
+            // Invariant culture keeps '.' as the separator, and 28 optional places cover decimal's
             // full scale.
             // The optional places leave no trailing fraction zeros and no dangling point.
-            return value_Renamed.ToString("0.###########################", CultureInfo.InvariantCulture);
+            return value_Renamed.ToString("0.############################", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -221,7 +221,7 @@ namespace com.garlabex.xbinder.runtime
 				if (integerMinDigits == 0 && digits == 1) 
 				{
 					index = (decValue >= 0) ? 0 : 1;
-					if (sb[index] == '0')
+					if (sb[index] == '0' && sb.Length > index + 1)
 					{
 						sb.Remove(index, 1);
 					}	
@@ -794,12 +794,12 @@ namespace com.garlabex.xbinder.runtime
         {
             string strVal;
             if (trimZeroEnd) {
-                String since_num_to_str = number.ToString("0.###########################", CultureInfo.InvariantCulture);
+                String since_num_to_str = number.ToString("0.############################", CultureInfo.InvariantCulture);
                 since_num_to_str = since_num_to_str.TrimEnd('0');
                 strVal = since_num_to_str;
             }
             else {
-                strVal = number.ToString("0.###########################", CultureInfo.InvariantCulture);
+                strVal = number.ToString("0.############################", CultureInfo.InvariantCulture);
             }
             String[] decimalComps = (strVal.Split('.'));
             if (decimalComps.Length == 1) return 0;

@@ -10,6 +10,8 @@ namespace com.garlabex.xbinder.runtime.tests
 		{
 			Assert.Equal("100", XBSimpleType.formatDecimal(100m));
 			Assert.Equal("12.5", XBSimpleType.formatDecimal(12.50m));
+			Assert.Equal("0.1234567890123456789012345678", XBSimpleType.formatDecimal(0.1234567890123456789012345678m));
+			Assert.Throws<XBFractionDigitsVioException>(() => XBSimpleType.parseDecimalAndValidate("0.1234567890123456789012345678", -1, 27));
 		}
 
 		[Fact]
@@ -21,6 +23,11 @@ namespace com.garlabex.xbinder.runtime.tests
 			Assert.Equal("+3.14", XBSimpleType.formatDecimal(3.14159m, -1, 2, 0, 1, true, false, true));
 			Assert.Equal("1.5", XBSimpleType.formatDecimal(1.5m, -1, -1, -1, 1, false, false, true));
 			Assert.Equal("12.25", XBSimpleType.formatDecimal(12.25m, -1, 4, 1, 1, false, false, true));
+			Assert.Equal("0", XBSimpleType.formatDecimal(0m, -1, -1, -1, 0, false, false, true));
+			Assert.Equal("0.", XBSimpleType.formatDecimal(0m, -1, 0, -1, 0, false, true, true));
+			Assert.Equal("0", XBSimpleType.formatDecimal(0.25m, -1, 0, -1, 0, false, false, true));
+			Assert.Equal(".5", XBSimpleType.formatDecimal(0.5m, -1, -1, -1, 0, false, false, true));
+			Assert.Equal("-.5", XBSimpleType.formatDecimal(-0.5m, -1, 1, -1, 0, false, false, true));
 		}
 
 		[Fact]
