@@ -192,12 +192,13 @@ namespace com.garlabex.xbinder.runtime
 	    extractXmlDouble(x, s);
 
 		// A narrowed exponent range takes priority over expDigits when choosing the layout; only
-		// with the full default range does expDigits decide.
+		// with the full default range does expDigits decide. With no exponent ('0') the unit
+		// layout is used, as it alone writes every digit out.
 		if (expMinValue > -32768 || expMaxValue < 32767)
 		  calcMpAndExpExp(s);
-	    else if (expDig >= 1) 
+	    else if (expDig >= 1 && expSymbol != '0') 
 	      calcMpAndExpNonUnitStd(s);
-	    else if (expDig == 0) 
+	    else if (expDig == 0 || expSymbol == '0') 
 	      calcMpAndExpUnitStd(s);
 	    else 
 	      calcMpAndExpAsNoExp(s);
@@ -467,15 +468,15 @@ namespace com.garlabex.xbinder.runtime
 	          return;
 
 	        }
-	        else if (expSymbol != '0' || s.mantissaExp < s.mOverallMaxPlacesLeft) 
+	        else if (expSymbol == '0' || s.mantissaExp < s.mOverallMaxPlacesLeft) 
 	        {
 	          s.mantissaExp++;
 	          return;
 	        }
-			else // expSymbol == '0' && mantissaExp == mOverallMaxPlacesLeft
+			else // expSymbol != '0' && mantissaExp == mOverallMaxPlacesLeft
 	        {
-	          // No exponent symbol allowed and no room for another integer digit, so the carry is
-	          // recorded as exponent 1.
+	          // An exponent is allowed and there is no room for another integer digit, so the carry
+	          // is recorded as exponent 1.
 	          s.xmlMantissa = 1;
 	          return;
 	        }

@@ -197,6 +197,7 @@ namespace com.garlabex.xbinder.runtime
 			  {
 				_seconds = System.Convert.ToDouble(temp.ToString(), System.Globalization.CultureInfo.InvariantCulture);
 				secondSet = true;
+				temp = new System.Text.StringBuilder();
 				break;
 			  }
 			  
@@ -204,6 +205,8 @@ namespace com.garlabex.xbinder.runtime
 			  {
 				// Designators are not checked for order or repetition, so "P1D1D" is accepted and
 				// the later value wins.
+				if (temp.Length > 0)
+				  throw new Exception("Invalid duration string: '" + temp + "' has no designator");
 				durationTime = true;
 				break;
 			  }
@@ -224,6 +227,9 @@ namespace com.garlabex.xbinder.runtime
 			}
 		  }
 		}
+		// Digits with no designator after them belong to no field.
+		if (temp.Length > 0)
+		  throw new Exception("Invalid duration string: '" + temp + "' has no designator");
 	  }
 	
 	  public uint Years
@@ -682,6 +688,10 @@ namespace com.garlabex.xbinder.runtime
 		  value.Append(_seconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		  value.Append('S');
 		}
+		
+		// With no field written, a zero duration is written as PT0S, since a bare P is invalid.
+		if (value[value.Length - 1] == 'P')
+		  value.Append("T0S");
 		
 		return value.ToString();
 	  }

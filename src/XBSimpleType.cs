@@ -356,9 +356,10 @@ namespace com.garlabex.xbinder.runtime
 
             try
             {
-                // NumberStyles.Any also allows currency symbols, thousands separators and
-                // parentheses.
-                return Decimal.Parse(text, NumberStyles.Any, CultureInfo.InvariantCulture);
+                // A leading sign and a point only; the white space around the value is allowed,
+                // as the schema collapses it.
+                return Decimal.Parse(text, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite
+                    | NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture);
             }
             catch (System.FormatException nfe)
             {

@@ -91,13 +91,13 @@ namespace com.garlabex.xbinder.runtime
 			public int Compare(XBAttributeBase xmlAttributeBase1, XBAttributeBase xmlAttributeBase2)
 			{
 				// Ordinal ordering by URI and then local name gives canonical output a
-				// deterministic attribute order. A null NsUri would throw here.
-				int result = (xmlAttributeBase1.NsUri).CompareTo(xmlAttributeBase2.NsUri);
+				// deterministic attribute order.
+				int result = String.CompareOrdinal(xmlAttributeBase1.NsUri, xmlAttributeBase2.NsUri);
 				if (result != 0)
 				{
 					return result;
 				}
-				return (xmlAttributeBase1.Name).CompareTo(xmlAttributeBase2.Name);
+				return String.CompareOrdinal(xmlAttributeBase1.Name, xmlAttributeBase2.Name);
 			}
 		}
 
@@ -109,9 +109,9 @@ namespace com.garlabex.xbinder.runtime
 		{
 			public int Compare(XBXmlNamespace namespace1, XBXmlNamespace namespace2)
 			{
-				// Sorts by prefix string, so the default declaration (empty prefix) always comes
-				// first in canonical output.
-				return namespace1.Prefix.CompareTo(namespace2.Prefix);
+				// Sorts by prefix in code-point order, so the default declaration (empty prefix)
+				// always comes first in canonical output.
+				return String.CompareOrdinal(namespace1.Prefix, namespace2.Prefix);
 			}
 		}
 
@@ -271,13 +271,17 @@ namespace com.garlabex.xbinder.runtime
 
 				// Prefix for root element
 				String elementName = reader.Name;
-				// An unprefixed root takes the default namespace from the encoder's current
-				// context, not from an xmlns attribute on the fragment itself.
+				// An unprefixed root takes the default namespace from an xmlns attribute on the
+				// fragment itself, or else from the encoder's current context.
 				String prefix = getPrefix(elementName);
 				// Documents that use the default namespace do not need a prefix
 				if (prefix.Length == 0)
 				{
-					nsUri = _XmlNamespaceContext.getDefaultNamespaceURI();
+					nsUri = reader.GetAttribute("xmlns", string.Empty);
+					if (nsUri == null)
+					{
+						nsUri = _XmlNamespaceContext.getDefaultNamespaceURI();
+					}
 				}
 				else
 				{
@@ -303,7 +307,6 @@ namespace com.garlabex.xbinder.runtime
 				// content and no end tag.
 				if (!reader.IsEmptyElement)
 				{
-					reader.Read();
 					XMLStreamHelper.skipToEndElement(reader);
 				}
 				reader.Read();

@@ -539,9 +539,9 @@ namespace com.garlabex.xbinder.runtime
 
         /// <summary>
         /// Reads forward until the end tag that matches the depth at the call, counting nested
-        /// start tags so inner end tags are passed over. Called on a start tag, that tag raises the
-        /// depth to 1, so the loop stops on its own end tag. The reader is left on the end tag and
-        /// does not read past it.
+        /// start tags so inner end tags are passed over. Called on a start tag, the loop starts in
+        /// its content, so it stops on the tag's own end tag; an empty element has none, and the
+        /// reader stays on it. The reader is left on the end tag and does not read past it.
         /// </summary>
         static public void skipToEndElement(XmlReader reader)
         {
@@ -549,6 +549,14 @@ namespace com.garlabex.xbinder.runtime
 
             try
             {
+                if (reader.NodeType == XmlNodeType.Element)
+                {
+                    if (reader.IsEmptyElement)
+                    {
+                        return;
+                    }
+                    reader.Read();
+                }
                 while (true)
                 {
                     if (reader.NodeType == XmlNodeType.EndElement)
@@ -573,7 +581,11 @@ namespace com.garlabex.xbinder.runtime
                             --ignoreDepth;
                         }
                     }
-                    reader.Read();
+                    // The end of input ends the loop too, as no end tag can follow it.
+                    if (!reader.Read())
+                    {
+                        break;
+                    }
                 }
             }
             catch (XmlException e)

@@ -38,6 +38,22 @@ namespace com.garlabex.xbinder.runtime.tests
 		}
 
 		[Fact]
+		public void carryAtTheIntegerLimitGoesToTheExponentOnlyWhereOneIsAllowed()
+		{
+			Assert.Equal("100E1", new XBDoubleFormat(-1, 1, 0, 3, 1, 'E', -32768, 32767, 0, false, false, false, false).format(999.99));
+			Assert.Equal("1000", new XBDoubleFormat(-1, 1, 0, 3, 1, '0', -32768, 32767, 0, false, false, false, false).format(999.99));
+		}
+
+		[Fact]
+		public void noExponentSymbolWritesEveryDigitOut()
+		{
+			XBDoubleFormat format = new XBDoubleFormat(-1, -1, 0, -1, 1, '0', -32768, 32767, -1, false, false, false, false);
+			Assert.Equal("150000000000000000000", format.format(1.5e20));
+			Assert.Equal("0.000123", format.format(0.000123));
+			Assert.Equal("0.000123", new XBDoubleFormat(-1, -1, 0, -1, 1, '0', -32768, 32767, 2, false, false, false, false).format(0.000123));
+		}
+
+		[Fact]
 		public void specialValuesUseTheirSchemaNames()
 		{
 			XBDoubleFormat format = new XBDoubleFormat();

@@ -66,6 +66,7 @@ namespace com.garlabex.xbinder.runtime.tests
 			{
 				Assert.Equal(text, d(text).ToString());
 			}
+			Assert.Equal("PT0S", new XBDuration().ToString());
 			Assert.True(d("P2Y") == d("P24M"));
 		}
 	}

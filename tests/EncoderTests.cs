@@ -131,14 +131,16 @@ namespace com.garlabex.xbinder.runtime.tests
 				e.encodeStartElement("r", "urn:z", "z");
 				e.encodeNamespace(new XBXmlNamespace("b", "urn:b"));
 				e.encodeNamespace(new XBXmlNamespace("a", "urn:a"));
+				e.encodeNamespace(new XBXmlNamespace("C", "urn:c"));
 				e.encodeAttr("y", "", "", "1");
 				e.encodeAttr("x", "urn:b", "b", "2");
 				e.encodeAttr("x", "", "", "3");
+				e.encodeAttr("Y", "", "", "4");
 				e.encodeStartElement("e", "urn:z", "z");
 				e.encodeEndElement();
 				e.encodeEndElement();
 			});
-			Assert.Equal("<z:r xmlns:a=\"urn:a\" xmlns:b=\"urn:b\" xmlns:z=\"urn:z\" x=\"3\" y=\"1\" b:x=\"2\"><z:e></z:e></z:r>", xml);
+			Assert.Equal("<z:r xmlns:C=\"urn:c\" xmlns:a=\"urn:a\" xmlns:b=\"urn:b\" xmlns:z=\"urn:z\" Y=\"4\" x=\"3\" y=\"1\" b:x=\"2\"><z:e></z:e></z:r>", xml);
 		}
 
 		[Fact]

@@ -26,6 +26,12 @@ namespace com.garlabex.xbinder.runtime.tests
 		}
 
 		[Fact]
+		public void defaultNamespaceDeclaredOnTheFragmentRootWins()
+		{
+			insideRoot(e => Assert.Equal("urn:f", e.checkWellFormedElementAndContent("<a xmlns=\"urn:f\"><b>t</b><c/></a>")));
+		}
+
+		[Fact]
 		public void prefixResolvesFromTheEncoderContextOrIsRefused()
 		{
 			insideRoot(e =>

@@ -79,10 +79,20 @@ namespace com.garlabex.xbinder.runtime.tests
 		}
 
 		[Fact]
-		public void skipToEndElementPassesNestedChildren()
+		public void skipToEndElementStopsOnTheTagsOwnEndTag()
 		{
 			XmlTextReader reader = onRoot("<a><b><c/>t</b><d/></a>");
 			reader.Read();
+			XMLStreamHelper.skipToEndElement(reader);
+			Assert.Equal(XmlNodeType.EndElement, reader.NodeType);
+			Assert.Equal("b", reader.Name);
+
+			reader.Read();
+			XMLStreamHelper.skipToEndElement(reader);
+			Assert.True(reader.IsEmptyElement);
+			Assert.Equal("d", reader.Name);
+
+			reader = onRoot("<a><b><c/>t</b><d/></a>");
 			XMLStreamHelper.skipToEndElement(reader);
 			Assert.Equal(XmlNodeType.EndElement, reader.NodeType);
 			Assert.Equal("a", reader.Name);
