@@ -303,12 +303,8 @@ namespace com.garlabex.xbinder.runtime
 					}
 				}
 
-				// Consume root element and content, no matter how it looks. An empty root has no
-				// content and no end tag.
-				if (!reader.IsEmptyElement)
-				{
-					XMLStreamHelper.skipToEndElement(reader);
-				}
+				// Consume root element and content, no matter how it looks
+				XMLStreamHelper.skipToEndElement(reader);
 				reader.Read();
 
 				// There should be no other content
