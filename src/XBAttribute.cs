@@ -7,19 +7,19 @@ namespace com.garlabex.xbinder.runtime
 	/// </summary>
 	public class XBAttribute : XBAttributeBase
 	{
-		private String value_Renamed;
+		private String value;
 
-		public XBAttribute(String name, String nsUri, String prefix, String value_Renamed)
+		public XBAttribute(String name, String nsUri, String prefix, String value)
 			: base(name, nsUri, prefix)
 		{
-			this.value_Renamed = value_Renamed;
+			this.value = value;
 		}
 
 		public override String Value
 		{
 			get
 			{
-				return value_Renamed;
+				return value;
 			}
 		}
 	}

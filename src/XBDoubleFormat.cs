@@ -114,7 +114,7 @@ namespace com.garlabex.xbinder.runtime
 
 	  //Format the floating point number according to the rules
 	  //contained in this instance.
-	  public virtual string format(double value_Renamed)  
+	  public virtual string format(double value)  
 	  {
 	    Temp fTemp = new Temp();
 	    
@@ -125,10 +125,10 @@ namespace com.garlabex.xbinder.runtime
 	    else //totalDigits can only be specified for floats and doubles
 	      fTemp.mOverallMaxSignDigits = totalDigits;
 	    
-	    return locFormatDouble(value_Renamed, fTemp);
+	    return locFormatDouble(value, fTemp);
 	  }
 	  
-	  public virtual string format(float value_Renamed)  
+	  public virtual string format(float value)  
 	  {
 	    Temp fTemp = new Temp();
 	    
@@ -139,7 +139,7 @@ namespace com.garlabex.xbinder.runtime
 	    else   //totalDigits can only be specified for floats and doubles
 	      fTemp.mOverallMaxSignDigits = totalDigits;
 	    
-	    return locFormatDouble(value_Renamed, fTemp);
+	    return locFormatDouble(value, fTemp);
 	  }
 
 	  //  This method formats the input double according to the rules specified.

@@ -9,7 +9,7 @@ namespace com.garlabex.xbinder.runtime
 	[Serializable]
 	public class XBEnumException : XBConsVioException
 	{
-	  public XBEnumException(string value_Renamed) : base(value_Renamed)
+	  public XBEnumException(string value) : base(value)
 	  {
 	  }
 	}

@@ -12,7 +12,7 @@ namespace com.garlabex.xbinder.runtime
 	  /// Puts the decimal's text in quotes inside the message; culture-dependent separators come
 	  /// from decimal.ToString().
 	  /// </summary>
-	  public XBFractionDigitsVioException(decimal value_Renamed) : base("Number of fractiondigits in \"" + value_Renamed.ToString() + "\" does not conform to fractionDigits constraint")
+	  public XBFractionDigitsVioException(decimal value) : base("Number of fractiondigits in \"" + value.ToString() + "\" does not conform to fractionDigits constraint")
 	  {
 	  }
 	}

@@ -58,12 +58,12 @@ namespace com.garlabex.xbinder.runtime
             }
 		}
 		
-		public static System.String formatDecimal(decimal value_Renamed)
+		public static System.String formatDecimal(decimal value)
 		{
             // Invariant culture keeps '.' as the separator, and 28 optional places cover decimal's
             // full scale.
             // The optional places leave no trailing fraction zeros and no dangling point.
-            return value_Renamed.ToString("0.############################", CultureInfo.InvariantCulture);
+            return value.ToString("0.############################", CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -446,24 +446,24 @@ namespace com.garlabex.xbinder.runtime
                 }
 		}
 		
-		public static sbyte parseSByte(System.String value_Renamed)
+		public static sbyte parseSByte(System.String value)
 		{
             // Parses as int first, then checks the sbyte range.
-            int i_result = parseInt32(value_Renamed);
+            int i_result = parseInt32(value);
             if (i_result < SByte.MinValue || i_result > SByte.MaxValue)
             {
-                throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: sbyte");
+                throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: sbyte");
             }
 
             return (sbyte)i_result;
 		}
 
-        public static byte parseByte(System.String value_Renamed)
+        public static byte parseByte(System.String value)
         {
-            uint u_result = parseUInt32(value_Renamed);
+            uint u_result = parseUInt32(value);
             if (u_result > Byte.MaxValue)
             {
-                throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: byte");
+                throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: byte");
             }
 
             return (byte) u_result;
@@ -472,9 +472,9 @@ namespace com.garlabex.xbinder.runtime
 		/// <summary>
 		/// Hand-written parse: an optional sign and then ASCII digits only, with no whitespace.
 		/// </summary>
-		public static int parseInt32(System.String value_Renamed)
+		public static int parseInt32(System.String value)
 		{
-            int length = value_Renamed.Length;
+            int length = value.Length;
             if (length == 0)
             {
                 throw new XBNumberFormatException("The value of string is empty");
@@ -482,7 +482,7 @@ namespace com.garlabex.xbinder.runtime
 
             int x;
             bool sign = false;
-            char s = value_Renamed[0];
+            char s = value[0];
             if (s == '-')
             {
                 sign = true;
@@ -500,23 +500,23 @@ namespace com.garlabex.xbinder.runtime
             }
             else
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
 
             int y = 0;
 
             for (; x < length; x++)
             {
-                s = value_Renamed[x];
+                s = value[x];
                 if ((s < '0') || (s > '9'))
                 {
-                    throw new XBNumberFormatException("For input string: " + value_Renamed);
+                    throw new XBNumberFormatException("For input string: " + value);
                 }
 
                 // A check before multiplying keeps y*10 from wrapping past the int range.
                 if (y > intMaxValueHalf)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: int");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: int");
                 }
                 y = (y * 10) + (s - '0');
                 // Wrapping to a negative value is accepted only for exactly Int32.MinValue on the
@@ -529,7 +529,7 @@ namespace com.garlabex.xbinder.runtime
                     }
                     else
                     {
-                        throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: int");
+                        throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: int");
                     }
                 }
             }
@@ -538,20 +538,20 @@ namespace com.garlabex.xbinder.runtime
             return (sign)? -y : y;
 		}
 		
-		public static uint parseUInt32(System.String value_Renamed)
+		public static uint parseUInt32(System.String value)
 		{
-            int length = value_Renamed.Length;
+            int length = value.Length;
             if (length == 0)
             {
                 throw new XBNumberFormatException("The value of string is empty");
             }
 
             int x;
-            char s = value_Renamed[0];
+            char s = value[0];
             // A leading minus is rejected outright, even in "-0".
             if (s == '-')
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
             else if ((s >= '0') && (s <= '9'))
             {
@@ -563,7 +563,7 @@ namespace com.garlabex.xbinder.runtime
             }
             else
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
 
             uint y = 0;
@@ -571,15 +571,15 @@ namespace com.garlabex.xbinder.runtime
 
             for (; x < length; x++)
             {
-                s = value_Renamed[x];
+                s = value[x];
                 if ((s < '0') || (s > '9'))
                 {
-                    throw new XBNumberFormatException("For input string: " + value_Renamed);
+                    throw new XBNumberFormatException("For input string: " + value);
                 }
 
                 if (y > uintMaxValueHalf)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: uint");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: uint");
                 }
 
                 y1 = y;
@@ -587,26 +587,26 @@ namespace com.garlabex.xbinder.runtime
                 // A smaller result than before means the addition wrapped around.
                 if (y < y1)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: uint");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: uint");
                 }
             }
 
             return y;
 		}
 
-        public static ulong parseUInt64(System.String value_Renamed)
+        public static ulong parseUInt64(System.String value)
         {
-            int length = value_Renamed.Length;
+            int length = value.Length;
             if (length == 0)
             {
                 throw new XBNumberFormatException("The value of string is empty");
             }
 
             int x;
-            char s = value_Renamed[0];
+            char s = value[0];
             if (s == '-')
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
             else if ((s >= '0') && (s <= '9'))
             {
@@ -618,7 +618,7 @@ namespace com.garlabex.xbinder.runtime
             }
             else
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
 
             ulong y = 0;
@@ -626,31 +626,31 @@ namespace com.garlabex.xbinder.runtime
 
             for (; x < length; x++)
             {
-                s = value_Renamed[x];
+                s = value[x];
                 if ((s < '0') || (s > '9'))
                 {
-                    throw new XBNumberFormatException("For input string: " + value_Renamed);
+                    throw new XBNumberFormatException("For input string: " + value);
                 }
 
                 if (y > ulongMaxValueHalf)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: ulong");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: ulong");
                 }
 
                 y1 = y;
                 y = (y * 10) + (ulong)(s - '0');
                 if (y < y1)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: ulong");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: ulong");
                 }
             }
 
             return y;
         }
 		
-		public static long parseInt64(System.String value_Renamed)
+		public static long parseInt64(System.String value)
 		{
-            int length = value_Renamed.Length;
+            int length = value.Length;
             if (length == 0)
             {
                 throw new XBNumberFormatException("The value of string is empty");
@@ -658,7 +658,7 @@ namespace com.garlabex.xbinder.runtime
 
             int x;
             bool sign = false;
-            char s = value_Renamed[0];
+            char s = value[0];
             if (s == '-')
             {
                 sign = true;
@@ -676,22 +676,22 @@ namespace com.garlabex.xbinder.runtime
             }
             else
             {
-                throw new XBNumberFormatException("For input string: " + value_Renamed);
+                throw new XBNumberFormatException("For input string: " + value);
             }
 
             long y = 0;
 
             for (; x < length; x++)
             {
-                s = value_Renamed[x];
+                s = value[x];
                 if ((s < '0') || (s > '9'))
                 {
-                    throw new XBNumberFormatException("For input string: " + value_Renamed);
+                    throw new XBNumberFormatException("For input string: " + value);
                 }
 
                 if (y > longMaxValueHalf)
                 {
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: long");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: long");
                 }
                 y = (y * 10) + (s - '0');
                 if (y < 0)
@@ -701,29 +701,29 @@ namespace com.garlabex.xbinder.runtime
                      {
                          return Int64.MinValue;
                      }
-                    throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: long");
+                    throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: long");
                 }
             }
 
             return (sign) ? -y : y;
 		}
 		
-		public static System.Int16 parseInt16(System.String value_Renamed)
+		public static System.Int16 parseInt16(System.String value)
 		{
-            int i_result = parseInt32(value_Renamed);
+            int i_result = parseInt32(value);
             if (i_result < System.Int16.MinValue || i_result > System.Int16.MaxValue)
             {
-                throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: short");
+                throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: short");
             }
             return (System.Int16) i_result;
 		}
 
-        public static ushort parseUInt16(System.String value_Renamed)
+        public static ushort parseUInt16(System.String value)
         {
-            uint u_result = parseUInt32(value_Renamed);
+            uint u_result = parseUInt32(value);
             if (u_result > ushort.MaxValue)
             {
-                throw new XBNumberFormatException("The value of " + value_Renamed + "cannot be converted to type: ushort");
+                throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: ushort");
             }
             return (ushort) u_result;
         }
@@ -731,13 +731,13 @@ namespace com.garlabex.xbinder.runtime
 		/// <summary>
 		/// Replaces each tab, CR and LF with a space one for one; the length does not change.
 		/// </summary>
-		public static System.String whitespaceReplace(System.String value_Renamed)
+		public static System.String whitespaceReplace(System.String value)
 		{
-            int max = value_Renamed.Length;
+            int max = value.Length;
             System.Text.StringBuilder sb = new System.Text.StringBuilder(max);
             for (int i = 0; i < max; i++)
             {
-                char cur = value_Renamed[i];
+                char cur = value[i];
                 if (cur == '\t' || cur == '\n' || cur == '\r')
                 {
                     sb.Append(' ');
@@ -750,17 +750,17 @@ namespace com.garlabex.xbinder.runtime
             return sb.ToString();
 		}
 		
-		public static System.String whitespaceCollapse(System.String value_Renamed)
+		public static System.String whitespaceCollapse(System.String value)
 		{
             // State 0 is before any content, 1 is inside a word, and 2 is whitespace after a word.
             // A space is written only before the next word, so leading and trailing whitespace is
             // dropped.
             int state = 0;
-            int max = value_Renamed.Length;
+            int max = value.Length;
             System.Text.StringBuilder sb = new System.Text.StringBuilder(max);
             for (int i = 0; i < max; i++)
             {
-                char cur = value_Renamed[i];
+                char cur = value[i];
                 if (cur == ' ' || cur == '\t' || cur == '\n' || cur == '\r')
                 {
                     if (state == 1)

@@ -8,15 +8,15 @@ namespace com.garlabex.xbinder.runtime
 		/// <summary>
 		/// Raised when a value has more digits than the totalDigits facet allows.
 		/// </summary>
-		public XBTotalDigitsVioException(int value_Renamed):base("Value " + value_Renamed + " does not meet the total digit constraint")
+		public XBTotalDigitsVioException(int value):base("Value " + value + " does not meet the total digit constraint")
 		{
 		}
 		
-		public XBTotalDigitsVioException(long value_Renamed):base("Value " + value_Renamed + " does not meet the total digit constraint")
+		public XBTotalDigitsVioException(long value):base("Value " + value + " does not meet the total digit constraint")
 		{
 		}
 		
-		public XBTotalDigitsVioException(decimal value_Renamed):base("Value " + value_Renamed + " does not meet the total digit constraint")
+		public XBTotalDigitsVioException(decimal value):base("Value " + value + " does not meet the total digit constraint")
 		{
 		}
 	}

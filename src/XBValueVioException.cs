@@ -8,26 +8,26 @@ namespace com.garlabex.xbinder.runtime
 	[Serializable]
 	public class XBValueVioException : XBConsVioException
 	{
-		public XBValueVioException(int value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		public XBValueVioException(int value):base("Value " + value + " does not meet the range constraint")
 		{
 		}
 		
-		public XBValueVioException(long value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		public XBValueVioException(long value):base("Value " + value + " does not meet the range constraint")
 		{
 		}
 		
-		public XBValueVioException(float value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		public XBValueVioException(float value):base("Value " + value + " does not meet the range constraint")
 		{
 		}
 		
-		public XBValueVioException(double value_Renamed):base("Value " + value_Renamed + " does not meet the range constraint")
+		public XBValueVioException(double value):base("Value " + value + " does not meet the range constraint")
 		{
 		}
 		
 		/// <summary>
 		/// A null value throws a NullReferenceException while the message is being built.
 		/// </summary>
-		public XBValueVioException(System.Object value_Renamed):base("Value " + value_Renamed.ToString() + " does not meet the range constraint")
+		public XBValueVioException(System.Object value):base("Value " + value.ToString() + " does not meet the range constraint")
 		{
 		}
 	}

@@ -130,7 +130,7 @@ namespace com.garlabex.xbinder.runtime
 		private XBXmlNamespaceContextImpl _XmlNamespaceContext = new XBXmlNamespaceContextImpl();
 		private String CharsetName;
 		private int Depth;
-		private int Indent_Renamed = XMLINDENT;
+		private int IndentSize = XMLINDENT;
 		private String CanonNL;
 		private StartElementState ElementState;
 		/// <summary>
@@ -176,7 +176,7 @@ namespace com.garlabex.xbinder.runtime
 		{
 			set
 			{
-				this.Indent_Renamed = value;
+				this.IndentSize = value;
 			}
 		}
 
@@ -340,10 +340,10 @@ namespace com.garlabex.xbinder.runtime
 		/// <summary>
 		/// Returns the prefix bound to the namespace, declaring a new one if needed.
 		/// </summary>
-		private String AssignNamespacePrefix(String namespaceUri_Renamed, String preferredPrefix, bool makeUnique_Renamed)
+		private String AssignNamespacePrefix(String namespaceUri, String preferredPrefix, bool makeUnique)
 		{
 			// Documents that use the default namespace do not need a prefix
-			if (namespaceUri_Renamed.Length == 0)
+			if (namespaceUri.Length == 0)
 			{
 				return string.Empty;
 			}
@@ -351,20 +351,20 @@ namespace com.garlabex.xbinder.runtime
 			// Favor default namespace if it matches the namespace on
 			// the element and only if we're not making this a prefixed 
 			// attribute.
-			if (makeUnique_Renamed && _XmlNamespaceContext.getDefaultNamespaceURI() == namespaceUri_Renamed)
+			if (makeUnique && _XmlNamespaceContext.getDefaultNamespaceURI() == namespaceUri)
 			{
 				return string.Empty;
 			}
 
-			String prefix = _XmlNamespaceContext.getExistingPrefix(namespaceUri_Renamed);
+			String prefix = _XmlNamespaceContext.getExistingPrefix(namespaceUri);
 			if (prefix == null)
 			{
 				// A newly bound prefix is registered on the current element, to be popped at its
 				// end, and queued as an xmlns declaration. This relies on ElementState being set
 				// by encodeStartElement.
-				prefix = _XmlNamespaceContext.pushUniquePrefix(namespaceUri_Renamed, preferredPrefix);
+				prefix = _XmlNamespaceContext.pushUniquePrefix(namespaceUri, preferredPrefix);
 				ElementState.prefixList.Add(prefix);
-				NamespaceList.Add(new XBXmlNamespace(prefix, namespaceUri_Renamed));
+				NamespaceList.Add(new XBXmlNamespace(prefix, namespaceUri));
 			}
 			return prefix;
 		}
@@ -396,9 +396,9 @@ namespace com.garlabex.xbinder.runtime
 		///          attribute name.  If there are conflicts this prefix
 		///          may be dropped in favor of a more unique name. 
 		/// </param>
-		/// <param name="value_Renamed">
+		/// <param name="value">
 		///          The value of the attribute. </param>
-		public virtual void encodeAttr(String name, String nsUri, String prefix, String value_Renamed)
+		public virtual void encodeAttr(String name, String nsUri, String prefix, String value)
 		{
 			if (State != STATE.FLAG_START_ELEMENT)
 			{
@@ -406,7 +406,7 @@ namespace com.garlabex.xbinder.runtime
 			}
 			// Attributes are only buffered here. Prefix assignment and writing wait until the
 			// start tag is flushed, so namespaces added later still apply.
-			encodeAttr(new XBAttribute(name, nsUri, prefix, value_Renamed));
+			encodeAttr(new XBAttribute(name, nsUri, prefix, value));
 		}
 
 		/// <summary>
@@ -480,13 +480,13 @@ namespace com.garlabex.xbinder.runtime
 
 		/// <summary>
 		/// Encode an XML namespace declaration. </summary>
-		/// <param name="namespace_Renamed">
+		/// <param name="xmlNamespace">
 		///          The namespace to encode. </param>
-		public virtual void encodeNamespace(XBXmlNamespace namespace_Renamed)
+		public virtual void encodeNamespace(XBXmlNamespace xmlNamespace)
 		{
 			// Queued for the next start tag flush. It is declared there, and a repeated prefix on
 			// the same element throws.
-			NamespaceList.Add(namespace_Renamed);
+			NamespaceList.Add(xmlNamespace);
 		}
 
 		/// <summary>
@@ -673,10 +673,10 @@ namespace com.garlabex.xbinder.runtime
 			{
 				// An Indent of 0 or less turns off both the newline and the spaces. For example,
 				// at depth 2 with indent 3, a newline is followed by 6 spaces.
-				if (Indent_Renamed > 0)
+				if (IndentSize > 0)
 				{
 					Write(CanonNL);
-					int n = Depth * Indent_Renamed;
+					int n = Depth * IndentSize;
 					for (int i=0; i<n; i++)
 					{
 						Write(' ');
@@ -922,10 +922,10 @@ namespace com.garlabex.xbinder.runtime
 				{
 					NamespaceList.Sort(namespacesSortComparer);
 				}
-				foreach (XBXmlNamespace element_Renamed in NamespaceList)
+				foreach (XBXmlNamespace nsObj in NamespaceList)
 				{
-					String prefix = element_Renamed.Prefix;
-					String uri = element_Renamed.URI;
+					String prefix = nsObj.Prefix;
+					String uri = nsObj.URI;
 					// The xml prefix and its URI are bound by definition and are never declared.
 					// Binding either one to anything else throws.
 					if (prefix == XBConst.XML_URI_PREFIX)
@@ -949,7 +949,7 @@ namespace com.garlabex.xbinder.runtime
 					// Only the first declaration follows the name on the same line. Later ones are
 					// written on indented lines unless output is canonical or not indented, where
 					// one space separates them.
-					if (option || CanonicalXML || Indent_Renamed <= 0)
+					if (option || CanonicalXML || IndentSize <= 0)
 					{
 						Write(' ');
 						option = false;

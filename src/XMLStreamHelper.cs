@@ -66,11 +66,11 @@ namespace com.garlabex.xbinder.runtime
             XmlNodeType assumedEvent
         )
         {
-            XmlNodeType event_Renamed = reader.NodeType;
-            if (event_Renamed != assumedEvent)
+            XmlNodeType nodeType = reader.NodeType;
+            if (nodeType != assumedEvent)
             {
                 throw new XBException("Expected '" + nameForEvent(assumedEvent)
-                    + "' but found '" + nameForEvent(event_Renamed) + "'");
+                    + "' but found '" + nameForEvent(nodeType) + "'");
             }
         }
 
@@ -116,9 +116,9 @@ namespace com.garlabex.xbinder.runtime
             }
         }
 
-        static public String nameForEvent(XmlNodeType event_Renamed)
+        static public String nameForEvent(XmlNodeType nodeType)
         {
-            switch (event_Renamed)
+            switch (nodeType)
             {
                 case XmlNodeType.Attribute: 
                     return "ATTRIBUTE";
@@ -190,9 +190,9 @@ namespace com.garlabex.xbinder.runtime
             }
         }
 
-        public static long getValueAsLong(string value_Renamed)
+        public static long getValueAsLong(string value)
         {
-            return Convert.ToInt64(value_Renamed);
+            return Convert.ToInt64(value);
         }
 
         /// <summary>
@@ -201,13 +201,13 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         static public bool isElementNilled(XmlTextReader reader)
         {
-            string value_Renamed = reader.GetAttribute("nil",
+            string value = reader.GetAttribute("nil",
                     "http://www.w3.org/2001/XMLSchema-instance");
-            if (value_Renamed == null)
+            if (value == null)
             {
                 return false;
             }
-            return XBSimpleType.parseBoolean(value_Renamed);
+            return XBSimpleType.parseBoolean(value);
         }
 
         static public bool isEndContent(XmlTextReader reader)
@@ -220,9 +220,9 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         static public bool moveToContentElement(XmlTextReader reader)
         {
-            XmlNodeType event_Renamed = nextTagOrEndDocument(reader);
+            XmlNodeType nodeType = nextTagOrEndDocument(reader);
 
-            if (event_Renamed == XmlNodeType.Element)
+            if (nodeType == XmlNodeType.Element)
             {
                 return true;
             }
@@ -239,17 +239,17 @@ namespace com.garlabex.xbinder.runtime
         static public XmlNodeType nextTagOrEndDocument(XmlTextReader reader)
         {
             reader.Read();
-            XmlNodeType event_Renamed = reader.NodeType;
-            while (event_Renamed == XmlNodeType.Whitespace
-                || event_Renamed == XmlNodeType.ProcessingInstruction
-                || event_Renamed == XmlNodeType.Comment)
+            XmlNodeType nodeType = reader.NodeType;
+            while (nodeType == XmlNodeType.Whitespace
+                || nodeType == XmlNodeType.ProcessingInstruction
+                || nodeType == XmlNodeType.Comment)
             {//WS, COMMENT, PI
                 reader.Read();
 
-                event_Renamed = reader.NodeType;
+                nodeType = reader.NodeType;
             }
 
-            switch (event_Renamed) {
+            switch (nodeType) {
                 case XmlNodeType.Element: 
                 case XmlNodeType.EndElement: 
                 {
@@ -264,7 +264,7 @@ namespace com.garlabex.xbinder.runtime
                     break;
                 }
             }
-            return event_Renamed;
+            return nodeType;
         }
 
         /// <summary>
@@ -278,9 +278,9 @@ namespace com.garlabex.xbinder.runtime
             {
                 return String.Empty;
             }
-            StringBuilder value_Renamed = new StringBuilder();
+            StringBuilder value = new StringBuilder();
             XmlTextWriter writer
-                = new XmlTextWriter(new StringWriter(value_Renamed));
+                = new XmlTextWriter(new StringWriter(value));
             writer.Namespaces = false;
 
             // Steps off the start tag onto the first child node, which writeElementContent expects
@@ -290,7 +290,7 @@ namespace com.garlabex.xbinder.runtime
             writeElementContent (reader, writer);
 
             writer.Flush();
-            return value_Renamed.ToString();
+            return value.ToString();
         }
 
         /// <summary>
@@ -301,12 +301,12 @@ namespace com.garlabex.xbinder.runtime
         private static void writeElementContent (XmlTextReader reader, XmlTextWriter writer)
         {
             int nestLevel = 1;
-            XmlNodeType event_Renamed = reader.NodeType;
+            XmlNodeType nodeType = reader.NodeType;
             bool processingComplete = false;
             bool readNextEvent = false;
             while (true)
             {
-                switch (event_Renamed)
+                switch (nodeType)
                 {
                     // ReadContentAsString already moves the reader past CDATA, text, whitespace
                     // and entity nodes, so these cases must not call Read again or the following
@@ -402,7 +402,7 @@ namespace com.garlabex.xbinder.runtime
                     reader.Read();
                 }
 
-                event_Renamed = reader.NodeType;
+                nodeType = reader.NodeType;
             }
             if (nestLevel <= 0)
             {
@@ -417,9 +417,9 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         public static String readElementAndContent(XmlTextReader reader)
         {
-            StringBuilder value_Renamed = new StringBuilder();
+            StringBuilder value = new StringBuilder();
             XmlTextWriter writer
-                = new XmlTextWriter(new StringWriter(value_Renamed));
+                = new XmlTextWriter(new StringWriter(value));
             writer.Namespaces = false;
 
             if (reader.NodeType != XmlNodeType.Element )
@@ -447,7 +447,7 @@ namespace com.garlabex.xbinder.runtime
             writer.WriteEndElement();
             writer.Flush();
             writer.Close();
-            return value_Renamed.ToString();
+            return value.ToString();
         }
 
         /// <summary>
@@ -506,21 +506,21 @@ namespace com.garlabex.xbinder.runtime
         /// </summary>
         public static XBQualifiedName readXsiType(XmlTextReader reader)
         {
-            String value_Renamed = reader.GetAttribute("type",
+            String value = reader.GetAttribute("type",
                 "http://www.w3.org/2001/XMLSchema-instance");
-            if (value_Renamed == null)
+            if (value == null)
             {
                 return null;
             }
 
             String uri = String.Empty;
-            String localPart = value_Renamed;
+            String localPart = value;
             String prefix = String.Empty;
-            int colon = value_Renamed.IndexOf(':');
+            int colon = value.IndexOf(':');
             if (colon >= 0)
             {
-                prefix = value_Renamed.Substring(0, colon);
-                localPart = value_Renamed.Substring(colon+1);
+                prefix = value.Substring(0, colon);
+                localPart = value.Substring(colon+1);
                 uri = reader.LookupNamespace(prefix);
                 if (uri == null)
                 {
