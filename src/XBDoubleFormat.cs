@@ -323,34 +323,33 @@ namespace com.garlabex.xbinder.runtime
 	        destString.Length = destString.Length - 1;
 	    
 	    // 7.5 Write the exponential part if needed
-	    if (s.xmlMantissa != 0 || expPresent)
+	    if (s.xmlExponent != 0 || expPresent)
 		{
 	      
 	      // Concatenate the user specified Exponent char 
 	      destString.Append(expSymbol);
 	      
-	      // From here xmlMantissa holds the exponent to print, not a mantissa.
-	      if (s.xmlMantissa < 0)
+	      if (s.xmlExponent < 0)
 		  {
 	        destString.Append('-');
-	        s.xmlMantissa = -s.xmlMantissa;
+	        s.xmlExponent = -s.xmlExponent;
 	      }
 	      else if (expSignPresent)
 	          destString.Append('+');
 	      
 	      // 7.5.5  Digits (& maybe leading zeros) somewhere in the range 0-4 to
 	      // pack exponent
-	      if (s.xmlMantissa >= 1000) 
+	      if (s.xmlExponent >= 1000) 
 		    {
 	        exp1 = 4;
 	        i = 10000;
 	      }
-		  else if (s.xmlMantissa >= 100) 
+		  else if (s.xmlExponent >= 100) 
 		    {
 	        exp1 = 3;
 	        i = 1000;
 	      }
-	      else if (s.xmlMantissa >= 10) {
+	      else if (s.xmlExponent >= 10) {
 	        exp1 = 2;
 	        i = 100;
 	      }
@@ -372,7 +371,7 @@ namespace com.garlabex.xbinder.runtime
 		  {
 	        int denom = i/10;
 	        // Takes one decimal digit per pass from the left, e.g. 123 with i=1000 gives 1, 2, 3.
-	        int digit = (int) ((s.xmlMantissa%i)/denom);
+	        int digit = (int) ((s.xmlExponent%i)/denom);
 	        destString.Append((char )(digit + '0'));
 	        i = i/10;
 	      }
@@ -433,16 +432,16 @@ namespace com.garlabex.xbinder.runtime
 
 	    // Too many integer digits for the limit: use the most allowed and move the remaining
 	    // magnitude into the exponent.
-	    if (s.xmlMantissa + 1 > s.mOverallMaxPlacesLeft && expSymbol != '0')
+	    if (s.xmlExponent + 1 > s.mOverallMaxPlacesLeft && expSymbol != '0')
 	    {
 	      s.mantissaExp = s.mOverallMaxPlacesLeft;
-	      s.xmlMantissa = s.xmlMantissa - (s.mantissaExp - 1);
+	      s.xmlExponent = s.xmlExponent - (s.mantissaExp - 1);
 	    }
 	    else
 		{
-	      s.mantissaExp = s.xmlMantissa + 1;
+	      s.mantissaExp = s.xmlExponent + 1;
 
-	      s.xmlMantissa = 0;
+	      s.xmlExponent = 0;
 	    }
 
 	    if (s.mantValue != 0.0) // Rounding was requested ....
@@ -452,7 +451,7 @@ namespace com.garlabex.xbinder.runtime
 
 	      if (s.mantValue == 0.0) 
 		  {
-	        s.xmlMantissa = 0;
+	        s.xmlExponent = 0;
 	        return;
 	      }
 
@@ -462,9 +461,9 @@ namespace com.garlabex.xbinder.runtime
 		  {
 	        s.mantValue /= 10.0;
 
-	        if (s.xmlMantissa != 0) 
+	        if (s.xmlExponent != 0) 
 	        {
-	          s.xmlMantissa++;
+	          s.xmlExponent++;
 	          return;
 
 	        }
@@ -477,7 +476,7 @@ namespace com.garlabex.xbinder.runtime
 	        {
 	          // An exponent is allowed and there is no room for another integer digit, so the carry
 	          // is recorded as exponent 1.
-	          s.xmlMantissa = 1;
+	          s.xmlExponent = 1;
 	          return;
 	        }
 
@@ -499,7 +498,7 @@ namespace com.garlabex.xbinder.runtime
 	    else if (s.mOverallMaxPlacesLeft == 0)
 	    {
 	      s.mantissaExp = 0;
-	      s.xmlMantissa++;
+	      s.xmlExponent++;
 	    }
 	    else
 		{
@@ -517,10 +516,10 @@ namespace com.garlabex.xbinder.runtime
 	        if (s.mantissaExp < ourOrder)
 	          s.mantissaExp = ourOrder;
 
-	        if ((s.mantissaExp < integerMinDigits) && (integerMinDigits <= (s.xmlMantissa + 1)))
+	        if ((s.mantissaExp < integerMinDigits) && (integerMinDigits <= (s.xmlExponent + 1)))
 	          s.mantissaExp = integerMinDigits;
-	        else if (s.mantissaExp < (s.xmlMantissa + 1) && (s.xmlMantissa + 1) < integerMinDigits)
-	          s.mantissaExp = (s.xmlMantissa + 1);
+	        else if (s.mantissaExp < (s.xmlExponent + 1) && (s.xmlExponent + 1) < integerMinDigits)
+	          s.mantissaExp = (s.xmlExponent + 1);
 
 	        if (s.mantissaExp > s.mOverallMaxPlacesLeft)
 	          s.mantissaExp = s.mOverallMaxPlacesLeft;
@@ -528,7 +527,7 @@ namespace com.garlabex.xbinder.runtime
 
 	      // Whatever is shown left of the point is taken out of the exponent, e.g. exponent 5 with
 	      // 3 integer digits leaves E3.
-	      s.xmlMantissa = s.xmlMantissa - (s.mantissaExp - 1);
+	      s.xmlExponent = s.xmlExponent - (s.mantissaExp - 1);
 	    }
 
 	    if (s.mantValue != 0.0) // Rounding was requested ....
@@ -539,7 +538,7 @@ namespace com.garlabex.xbinder.runtime
 	      if (s.mantValue >= 10.0) 
 		  {
 	        s.mantValue /= 10.0;
-	        s.xmlMantissa++;
+	        s.xmlExponent++;
 	      }
 	    }
 
@@ -555,17 +554,17 @@ namespace com.garlabex.xbinder.runtime
 	    // full digit budget.
 	    s.mOverallMaxPlacesLeft = s.mOverallMaxSignDigits;
 
-	    if (s.xmlMantissa < expMinValue)
+	    if (s.xmlExponent < expMinValue)
 		{
 	      // E.g. exponent -7 with expMinValue -3 gives mantissaExp -3: three leading fraction
 	      // zeros and E-3.
-	      s.mantissaExp = 1 - (expMinValue - s.xmlMantissa);
-	      s.xmlMantissa = expMinValue;
+	      s.mantissaExp = 1 - (expMinValue - s.xmlExponent);
+	      s.xmlExponent = expMinValue;
 	    }
-	    else if (s.xmlMantissa > expMaxValue)
+	    else if (s.xmlExponent > expMaxValue)
 		{
-	      s.mantissaExp = 1 + (s.xmlMantissa - expMaxValue);
-	      s.xmlMantissa = expMaxValue;
+	      s.mantissaExp = 1 + (s.xmlExponent - expMaxValue);
+	      s.xmlExponent = expMaxValue;
 	    }
 	    else
 	      s.mantissaExp = 1;
@@ -580,12 +579,12 @@ namespace com.garlabex.xbinder.runtime
 
 	        // At the top of the range the carry goes into an extra integer digit instead of the
 	        // exponent.
-	        if (s.xmlMantissa == expMaxValue)
+	        if (s.xmlExponent == expMaxValue)
 	        {
 	          s.mantissaExp++;
 	          return;
 	        }
-	        s.xmlMantissa++;
+	        s.xmlExponent++;
 	      }
 	    }
 	  }
@@ -597,10 +596,10 @@ namespace com.garlabex.xbinder.runtime
 	  {
 	    // Exponents 1 to 9 are written out in full; 0 and negatives keep a single integer digit
 	    // with exponent 0 or the negative exponent.
-	    if (s.xmlMantissa > 0 && s.xmlMantissa < 10)
+	    if (s.xmlExponent > 0 && s.xmlExponent < 10)
 	    {
-	      s.mantissaExp = s.xmlMantissa + 1;
-	      s.xmlMantissa = 0;
+	      s.mantissaExp = s.xmlExponent + 1;
+	      s.xmlExponent = 0;
 	    }
 	    else
 	      s.mantissaExp = 1;
@@ -613,9 +612,9 @@ namespace com.garlabex.xbinder.runtime
 		  {
 	        s.mantValue /= 10.0;
 
-	        if (s.xmlMantissa != 0)
+	        if (s.xmlExponent != 0)
 	        {
-	          s.xmlMantissa++;
+	          s.xmlExponent++;
 	          return;
 	        }
 
@@ -623,7 +622,7 @@ namespace com.garlabex.xbinder.runtime
 	        // instead.
 	        if (s.mantissaExp == 10)
 	        {
-	          s.xmlMantissa = s.mantissaExp;
+	          s.xmlExponent = s.mantissaExp;
 	          s.mantissaExp = 1;
 	          return;
 	        }
@@ -648,7 +647,7 @@ namespace com.garlabex.xbinder.runtime
 	    if (d == 0.0) 
 	    {
 	      fTemp.mantValue = 0;
-	      fTemp.xmlMantissa = 0;
+	      fTemp.xmlExponent = 0;
 	      return;
 	    }
 
@@ -657,19 +656,19 @@ namespace com.garlabex.xbinder.runtime
 	    if (d > 1.0 && d < 10.0) 
 	    {
 	      fTemp.mantValue = d;
-	      fTemp.xmlMantissa = 0;
+	      fTemp.xmlExponent = 0;
 	      return;
 	    }
 
 	    double exp = System.Math.Log10(d);
-	    fTemp.xmlMantissa = (int) exp;
+	    fTemp.xmlExponent = (int) exp;
 
 	    // The cast truncates toward zero, so negative logs are lowered one to get the floor, e.g.
 	    // log10(0.05) = -1.3 gives -2.
-	    if (exp < fTemp.xmlMantissa)
-	        fTemp.xmlMantissa = fTemp.xmlMantissa - 1;
+	    if (exp < fTemp.xmlExponent)
+	        fTemp.xmlExponent = fTemp.xmlExponent - 1;
 	    
-	    fTemp.mantValue = d/System.Math.Pow(10, (double) fTemp.xmlMantissa);
+	    fTemp.mantValue = d/System.Math.Pow(10, (double) fTemp.xmlExponent);
 	  }
 	  
 	  
@@ -678,7 +677,7 @@ namespace com.garlabex.xbinder.runtime
 	  {
 	    public int xmlSign;
 	    public double mantValue;
-	    public int xmlMantissa;
+	    public int xmlExponent;
 	    public int mantissaExp;
 	    public int mOverallMaxSignDigits;
 	    public int mOverallMaxPlacesLeft;

@@ -12,28 +12,28 @@ namespace com.garlabex.xbinder.runtime
 	/// </summary>
 	public class XBSimpleType
 	{
-		static private readonly int	intMaxValueHalf;
-		static private readonly long longMaxValueHalf;
+		static private readonly int	intMaxValueTenth;
+		static private readonly long longMaxValueTenth;
 
-		static private readonly uint	uintMaxValueHalf;
-		static private readonly ulong	ulongMaxValueHalf;
+		static private readonly uint	uintMaxValueTenth;
+		static private readonly ulong	ulongMaxValueTenth;
 
         /// <summary>
         /// Decimal or exponent notation with an optional sign; INF, -INF and NaN are handled
         /// separately.
         /// </summary>
-        static private readonly String BANAN = @"^[-+]?(([0-9]+(\.[0-9]*)?)|(\.[0-9]+))([Ee][-+]?[0-9]+)?$";
+        static private readonly String DOUBLE_PATTERN = @"^[-+]?(([0-9]+(\.[0-9]*)?)|(\.[0-9]+))([Ee][-+]?[0-9]+)?$";
 
 
 		static XBSimpleType()
 		{
 			// A tenth of the maximum: if the running value is already above it, one more digit
 			// must overflow.
-			intMaxValueHalf = Int32.MaxValue/10;
-			longMaxValueHalf = Int64.MaxValue/10;
+			intMaxValueTenth = Int32.MaxValue/10;
+			longMaxValueTenth = Int64.MaxValue/10;
 
-			uintMaxValueHalf = uint.MaxValue/10;
-			ulongMaxValueHalf = ulong.MaxValue/10;
+			uintMaxValueTenth = uint.MaxValue/10;
+			ulongMaxValueTenth = ulong.MaxValue/10;
 		}
 		
 		public XBSimpleType()
@@ -386,7 +386,7 @@ namespace com.garlabex.xbinder.runtime
 		{
                 // The regex check comes first so that words such as "Infinity" are not passed to
                 // Double.Parse.
-                if (Regex.IsMatch(text, BANAN))
+                if (Regex.IsMatch(text, DOUBLE_PATTERN))
                 {
                     try
                     {
@@ -422,7 +422,7 @@ namespace com.garlabex.xbinder.runtime
 		/// </summary>
 		public static float parseSingle(System.String text)
 		{
-                if (Regex.IsMatch(text, BANAN))
+                if (Regex.IsMatch(text, DOUBLE_PATTERN))
                 {
                     float f = System.Single.Parse(text, CultureInfo.InvariantCulture);
                     // Overflow in Single.Parse is not caught here.
@@ -514,7 +514,7 @@ namespace com.garlabex.xbinder.runtime
                 }
 
                 // A check before multiplying keeps y*10 from wrapping past the int range.
-                if (y > intMaxValueHalf)
+                if (y > intMaxValueTenth)
                 {
                     throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: int");
                 }
@@ -577,7 +577,7 @@ namespace com.garlabex.xbinder.runtime
                     throw new XBNumberFormatException("For input string: " + value);
                 }
 
-                if (y > uintMaxValueHalf)
+                if (y > uintMaxValueTenth)
                 {
                     throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: uint");
                 }
@@ -632,7 +632,7 @@ namespace com.garlabex.xbinder.runtime
                     throw new XBNumberFormatException("For input string: " + value);
                 }
 
-                if (y > ulongMaxValueHalf)
+                if (y > ulongMaxValueTenth)
                 {
                     throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: ulong");
                 }
@@ -689,7 +689,7 @@ namespace com.garlabex.xbinder.runtime
                     throw new XBNumberFormatException("For input string: " + value);
                 }
 
-                if (y > longMaxValueHalf)
+                if (y > longMaxValueTenth)
                 {
                     throw new XBNumberFormatException("The value of " + value + "cannot be converted to type: long");
                 }

@@ -76,10 +76,10 @@ namespace com.garlabex.xbinder.runtime
 			/// Forwards to the encoder so that attribute prefixes land in the current element's
 			/// prefix list and its pending xmlns declarations.
 			/// </summary>
-			public string getPrefix(string namespaceURI, string prefix, bool makeUnique)
+			public string getPrefix(string namespaceURI, string prefix, bool defaultNsIsApplicable)
 			{
 				return Serializer.AssignNamespacePrefix(namespaceURI,
-					prefix, makeUnique);
+					prefix, defaultNsIsApplicable);
 			}
 		}
 
@@ -340,7 +340,7 @@ namespace com.garlabex.xbinder.runtime
 		/// <summary>
 		/// Returns the prefix bound to the namespace, declaring a new one if needed.
 		/// </summary>
-		private String AssignNamespacePrefix(String namespaceUri, String preferredPrefix, bool makeUnique)
+		private String AssignNamespacePrefix(String namespaceUri, String preferredPrefix, bool defaultNsIsApplicable)
 		{
 			// Documents that use the default namespace do not need a prefix
 			if (namespaceUri.Length == 0)
@@ -351,7 +351,7 @@ namespace com.garlabex.xbinder.runtime
 			// Favor default namespace if it matches the namespace on
 			// the element and only if we're not making this a prefixed 
 			// attribute.
-			if (makeUnique && _XmlNamespaceContext.getDefaultNamespaceURI() == namespaceUri)
+			if (defaultNsIsApplicable && _XmlNamespaceContext.getDefaultNamespaceURI() == namespaceUri)
 			{
 				return string.Empty;
 			}
@@ -913,7 +913,7 @@ namespace com.garlabex.xbinder.runtime
 		{
 			try
 			{
-				bool option = true;
+				bool firstDeclaration = true;
 				if (NamespaceList.Count == 0)
 				{
 					return;
@@ -949,10 +949,10 @@ namespace com.garlabex.xbinder.runtime
 					// Only the first declaration follows the name on the same line. Later ones are
 					// written on indented lines unless output is canonical or not indented, where
 					// one space separates them.
-					if (option || CanonicalXML || IndentSize <= 0)
+					if (firstDeclaration || CanonicalXML || IndentSize <= 0)
 					{
 						Write(' ');
-						option = false;
+						firstDeclaration = false;
 					}
 					else
 					{
