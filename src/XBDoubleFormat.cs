@@ -29,7 +29,7 @@ namespace com.garlabex.xbinder.runtime
 	  /// no-exponent layout for exponents 0 to 9.
 	  /// </summary>
 	  public XBDoubleFormat()  : 
-	    this(-1, 2147483647, 0, 2147483647, 1, 'E', -32768, 32767, -1, false, false, false, false)
+	    this(-1, System.Int32.MaxValue, 0, System.Int32.MaxValue, 1, 'E', -32768, 32767, -1, false, false, false, false)
 	  {
 	  }
 	  
@@ -284,7 +284,7 @@ namespace com.garlabex.xbinder.runtime
 			  (j == s.maxMantDigits) ||
 			  ((j < 0) && (s.mOverallMaxPlacesLeft == 0)))
 	        break;
-	      s.mantValue = s.mantValue - (double) mndigint;
+	      s.mantValue = s.mantValue - mndigint;
 	      s.mantValue = 10.0 * s.mantValue;
 	    }
 
@@ -371,7 +371,7 @@ namespace com.garlabex.xbinder.runtime
 		  {
 	        int denom = i/10;
 	        // Takes one decimal digit per pass from the left, e.g. 123 with i=1000 gives 1, 2, 3.
-	        int digit = (int) ((s.xmlExponent%i)/denom);
+	        int digit = (s.xmlExponent%i)/denom;
 	        destString.Append((char )(digit + '0'));
 	        i = i/10;
 	      }
@@ -410,7 +410,7 @@ namespace com.garlabex.xbinder.runtime
 	    if (ndigitstoRemove < 1)
 	    {
 	      // E.g. keeping 3 digits gives ndigitstoRemove -2, adding 0.005 to a value like 1.2345.
-	      temp = 0.5 * System.Math.Pow(10.0, (double) ndigitstoRemove);
+	      temp = 0.5 * System.Math.Pow(10.0, ndigitstoRemove);
 	      s.mantValue = s.mantValue + temp;
 	    }
 	    else
@@ -668,7 +668,7 @@ namespace com.garlabex.xbinder.runtime
 	    if (exp < fTemp.xmlExponent)
 	        fTemp.xmlExponent = fTemp.xmlExponent - 1;
 	    
-	    fTemp.mantValue = d/System.Math.Pow(10, (double) fTemp.xmlExponent);
+	    fTemp.mantValue = d/System.Math.Pow(10, fTemp.xmlExponent);
 	  }
 	  
 	  

@@ -81,7 +81,7 @@ namespace com.garlabex.xbinder.runtime
 	            for (int i = 0; i < count; i++) {
 	                // The mask keeps the shift from spreading the sign bit of negative bytes, e.g.
 	                // -1 gives the high nibble F.
-	                int value = (int) SupportClass.URShift(data[i] & 0xFF, 4);
+	                int value = SupportClass.URShift(data[i] & 0xFF, 4);
 	                if (value <= 9)
 	                    writer.Write((char) (value + '0'));
 	                else

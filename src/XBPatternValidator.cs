@@ -34,7 +34,7 @@ namespace com.garlabex.xbinder.runtime
 		{
 			for (int i = 0; i < patterns.Count; i++)
 			{
-				System.Text.RegularExpressions.Regex re = (Regex) patterns[i];
+				System.Text.RegularExpressions.Regex re = patterns[i];
 				// The first matching pattern ends the search, so the order of patterns never
 				// changes the result.
 				if (re.IsMatch(text))

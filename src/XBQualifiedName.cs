@@ -92,7 +92,7 @@ namespace com.garlabex.xbinder.runtime
 		/// </summary>
 		public static System.String toString(System.String namespaceURI, System.String localName)
 		{
-			if ((System.Object) namespaceURI == null || namespaceURI.Length == 0)
+			if (namespaceURI == null || namespaceURI.Length == 0)
 				return localName;
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();

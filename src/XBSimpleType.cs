@@ -401,15 +401,15 @@ namespace com.garlabex.xbinder.runtime
                 }
                 else if (text.Equals("INF"))
                 {
-                    return System.Convert.ToDouble(double.PositiveInfinity);
+                    return double.PositiveInfinity;
                 }
                 else if (text.Equals("-INF"))
                 {
-                    return System.Convert.ToDouble(double.NegativeInfinity);
+                    return double.NegativeInfinity;
                 }
                 else if (text.Equals("NaN"))
                 {
-                    return System.Convert.ToDouble(double.NaN);
+                    return double.NaN;
                 }
                 else
                 {
@@ -795,9 +795,7 @@ namespace com.garlabex.xbinder.runtime
         {
             string strVal;
             if (trimZeroEnd) {
-                String since_num_to_str = number.ToString("0.############################", CultureInfo.InvariantCulture);
-                since_num_to_str = since_num_to_str.TrimEnd('0');
-                strVal = since_num_to_str;
+                strVal = number.ToString("0.############################", CultureInfo.InvariantCulture).TrimEnd('0');
             }
             else {
                 strVal = number.ToString("0.############################", CultureInfo.InvariantCulture);
@@ -811,8 +809,7 @@ namespace com.garlabex.xbinder.runtime
                 if (decimalComps[1][p] != '0') break;
                 ntail++;
             }
-            ushort x = (ushort)(decimalComps[1].Length - ntail);
-            return x;
+            return (ushort)(decimalComps[1].Length - ntail);
         }
 
         /// <summary>

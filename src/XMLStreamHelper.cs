@@ -533,8 +533,7 @@ namespace com.garlabex.xbinder.runtime
                 uri = reader.LookupNamespace(String.Empty);
             }
 
-            XBQualifiedName type = new XBQualifiedName (uri, localPart, prefix);
-            return type;
+            return new XBQualifiedName (uri, localPart, prefix);
         }
 
         /// <summary>
